@@ -12,12 +12,14 @@ namespace DupliDelete
     {
         internal TextBox folder_box = new TextBox();
         internal TextBox extension_box = new TextBox();
+        internal CheckBox remember_box = new CheckBox();
         internal Button find_button = new Button();
         internal Button delete_button = new Button();
         internal CheckedListBox duplicate_box = new CheckedListBox();
         internal Label result_label = new Label();
         // the duplicate file behind each entry of duplicate_box
         ArrayList duplicate_list = new ArrayList(1);
+        string settings_file = Path.Combine(Application.StartupPath, "settings.ini");
 
         public MainForm()
         {
@@ -28,6 +30,7 @@ namespace DupliDelete
             Place(folder_box, "", 100, 10, 490, 20);
             Place(new Label(), "Extensions:", 10, 42, 90, 20);
             Place(extension_box, "", 100, 40, 300, 20);
+            Place(remember_box, "Remember extensions", 410, 40, 180, 20);
             Place(find_button, "Find duplicates", 10, 70, 130, 25);
             Place(delete_button, "Delete checked", 150, 70, 130, 25);
             Place(result_label, "", 290, 75, 300, 20);
@@ -37,6 +40,21 @@ namespace DupliDelete
             find_button.Click += FindDuplicates;
             delete_button.Click += DeleteChecked;
 
+            // the extensions are read back only when they were to be remembered
+            if (File.Exists(settings_file))
+            {
+                CheckExtension.persistent_check = INIReader.ReadSettings(settings_file, "persistent_check") == "True";
+                string[] extensions = CheckExtension.persistent_check ? INIReader.ReadPluralSettings(settings_file, "extensions_to_check") : null;
+                if (extensions != null)
+                {
+                    CheckExtension.extensions_to_check.Clear();
+                    CheckExtension.extensions_to_check.AddRange(extensions);
+                    extension_box.Text = string.Join(" ", extensions);
+                }
+            }
+            remember_box.Checked = CheckExtension.persistent_check;
+            remember_box.CheckedChanged += delegate { CheckExtension.persistent_check = remember_box.Checked; };
+            FormClosing += SaveSettings;
         }
 
         void Place(Control control, string text, int left, int top, int width, int height)
@@ -144,5 +162,19 @@ namespace DupliDelete
             }
         }
 
+        void SaveSettings(object sender, FormClosingEventArgs e)
+        {
+            if (CheckExtension.persistent_check)
+            {
+                // the plural write creates the file that WriteSettings reads first
+                ReadExtensionBox();
+                INIWriter.WritePluralSettings(settings_file, "extensions_to_check", (string[])CheckExtension.extensions_to_check.ToArray(typeof(string)));
+                INIWriter.WriteSettings(settings_file, "persistent_check", "True");
+            }
+            else if (File.Exists(settings_file))
+            {
+                INIWriter.WriteSettings(settings_file, "persistent_check", "False");
+            }
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace DupliDelete.Tests
@@ -38,6 +39,36 @@ namespace DupliDelete.Tests
             Assert.False(File.Exists(duplicate));
             Assert.True(File.Exists(original) && File.Exists(other) && File.Exists(unchecked_extension));
             Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void RemembersTheExtensionsOnlyWhileTheBoxIsTicked()
+        {
+            string settings_file = Path.Combine(Application.StartupPath, "settings.ini");
+            File.Delete(settings_file);
+            MainForm form = new MainForm();
+            form.Show();
+            form.remember_box.Checked = true;
+            form.extension_box.Text = ".txt .md";
+            form.Close();
+
+            // the static lists outlive a window, so they are emptied where a new run starts empty
+            CheckExtension.persistent_check = false;
+            CheckExtension.extensions_to_check.Clear();
+            form = new MainForm();
+            form.Show();
+            Assert.Equal(".txt .md", form.extension_box.Text);
+            Assert.True(form.remember_box.Checked);
+            form.remember_box.Checked = false;
+            form.Close();
+
+            CheckExtension.extensions_to_check.Clear();
+            form = new MainForm();
+            form.Show();
+            Assert.Equal("", form.extension_box.Text);
+            Assert.False(form.remember_box.Checked);
+            form.Close();
+            File.Delete(settings_file);
         }
     }
 }
