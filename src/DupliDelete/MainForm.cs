@@ -82,6 +82,7 @@ namespace DupliDelete
             string[] file_names = Directory.GetFiles(folder_box.Text, "*", SearchOption.AllDirectories);
             Array.Sort(file_names);
             ArrayList size_list = new ArrayList(1);
+            Hashtable size_table = new Hashtable();
             foreach (string file_name in file_names)
             {
                 // with no extensions listed, every file is checked
@@ -90,18 +91,12 @@ namespace DupliDelete
                     continue;
                 }
                 long file_size = new FileInfo(file_name).Length;
-                SizeData size_data = null;
-                foreach (SizeData was_found in size_list)
-                {
-                    if (was_found.size == file_size)
-                    {
-                        size_data = was_found;
-                    }
-                }
+                SizeData size_data = (SizeData)size_table[file_size];
                 if (size_data == null)
                 {
                     size_data = new SizeData();
                     size_data.size = file_size;
+                    size_table.Add(file_size, size_data);
                     size_list.Add(size_data);
                 }
                 size_data.file_list.Add(file_name);
