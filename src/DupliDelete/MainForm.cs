@@ -109,9 +109,9 @@ namespace DupliDelete
                 // each file is compared only with the earlier files of its size
                 for (int i = 1; i < size_data.file_list.Count; i++)
                 {
+                    string file_name = (string)size_data.file_list[i];
                     for (int j = 0; j < i; j++)
                     {
-                        string file_name = (string)size_data.file_list[i];
                         string equal_file = (string)size_data.file_list[j];
                         if (SameContents(file_name, equal_file))
                         {
