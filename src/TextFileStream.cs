@@ -49,7 +49,7 @@ public class TextFileStream : System.IO.FileStream
     public StringByte ReadLine()
     {
         string outstring;
-        byte[] outbyte = new byte[1000];
+        byte[] outbyte = new byte[1001];
         StringByte ret_dat = new StringByte();
         // store position
         long temp_pos = this.Position;
@@ -65,8 +65,8 @@ public class TextFileStream : System.IO.FileStream
         {
             if (outbyte[i] == 0x0d)
             {
-                // Cuts the buffer after the CR so the decoded text ends there; a CR at index 999
-                // writes past the buffer.
+                // Cuts the buffer after the CR so the decoded text ends there; the spare last byte
+                // takes the cut for a CR at index 999.
                 ret_dat.out_byte[i + 1] = 0;
                 outstring = System.Text.Encoding.ASCII.GetString(outbyte);
                 outstring = outstring.Substring(0, i);
@@ -91,7 +91,7 @@ public class TextFileStream : System.IO.FileStream
         while (tfs1.Position < tfs1.Length)
         {
             stb1 = tfs1.ReadLine();
-            if (stb1.out_string.IndexOf(read_text) == 0)
+            if (stb1 != null && stb1.out_string.IndexOf(read_text) == 0)
             {
                 // Drops the closing quote: for name="abc" the value starts after name=" and is 3
                 // characters long.
@@ -111,7 +111,7 @@ public class TextFileStream : System.IO.FileStream
         while (tfs1.Position < tfs1.Length)
         {
             stb1 = tfs1.ReadLine();
-            if (stb1.out_string.IndexOf(read_text) == 0)
+            if (stb1 != null && stb1.out_string.IndexOf(read_text) == 0)
             {
                 int len1 = stb1.out_string.Length - read_text.Length - 1;
                 ret_string = stb1.out_string.Substring(read_text.Length, len1);
@@ -136,7 +136,7 @@ public class TextFileStream : System.IO.FileStream
         while (tfs1.Position < tfs1.Length)
         {
             stb1 = tfs1.ReadLine();
-            if (stb1.out_string.IndexOf(read_text) == 0)
+            if (stb1 != null && stb1.out_string.IndexOf(read_text) == 0)
             {
                 int len1 = stb1.out_string.Length - read_text.Length - 1;
                 ret_string = stb1.out_string.Substring(read_text.Length, len1);
@@ -164,10 +164,10 @@ public class TextFileStream : System.IO.FileStream
         while (tfs1.Position < tfs1.Length)
         {
             stb1 = tfs1.ReadLine();
-            if (stb1.out_string.IndexOf(read_text) == 0)
+            if (stb1 != null && stb1.out_string.IndexOf(read_text) == 0)
             {
-                // The closing quote is kept here, so name="abc" returns abc".
-                int len1 = stb1.out_string.Length - read_text.Length;
+                // With quote set the closing quote is dropped, so name="abc" returns abc.
+                int len1 = stb1.out_string.Length - read_text.Length - (quote ? 1 : 0);
                 ret_string = stb1.out_string.Substring(read_text.Length, len1);
                 return ret_string;
             }
@@ -186,7 +186,7 @@ public class TextFileStream : System.IO.FileStream
         while (tfs1.Position < tfs1.Length)
         {
             stb1 = tfs1.ReadLine();
-            if (stb1.out_string.IndexOf(read_text) == 0)
+            if (stb1 != null && stb1.out_string.IndexOf(read_text) == 0)
             {
                 for (int ii = 0; ii < member_count; ii++)
                 {

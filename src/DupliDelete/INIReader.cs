@@ -5,8 +5,8 @@ using System.Collections;
 namespace DupliDelete
 {
     /// <summary>
-    /// Settings are found by substring match on each line, so a name that is the tail of a longer
-    /// name can match the longer one first.
+    /// Settings are found by the start of each line, so a longer name that ends in the name does
+    /// not match.
     /// </summary>
     public static class INIReader
     {
@@ -19,7 +19,7 @@ namespace DupliDelete
 
             for (i = 0; i < readText.Length; i++)
             {
-                if (readText[i].Contains(searchVar))
+                if (readText[i].StartsWith(searchVar))
                 {
                     //We have found the text; we can break out of the loop and return the value we need
                     count = readText[i].IndexOf(searchVar) + searchVar.Length;
@@ -45,7 +45,7 @@ namespace DupliDelete
 
             for (i = 0; i < readText.Length; i++)
             {
-                if (readText[i].Contains(searchVar))
+                if (readText[i].StartsWith(searchVar))
                 {
                     //We have found the text; we can break out of the loop and return the value we need
                     count = readText[i].IndexOf(searchVar) + searchVar.Length;
@@ -75,9 +75,8 @@ namespace DupliDelete
 
             for (i = 0; i < readText.Length; i++)
             {
-                // The match is by substring, so any line containing name:: starts the list, and
-                // the first such line wins.
-                if (readText[i].Contains(setting+"::"))
+                // Any line starting with name:: starts the list, and the first such line wins.
+                if (readText[i].StartsWith(setting+"::"))
                 {
                     i++;
                     // A list with no closing :: line runs to the end of the file rather than

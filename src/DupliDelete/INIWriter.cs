@@ -16,9 +16,9 @@ namespace DupliDelete
             //Replace word matches that are contained in the first section ore the configuration
             for (i = 0; i < readText.Length; i++ )
             {
-                // Every matching line is rewritten, so duplicates all get the new value and any
-                // text around the setting on that line is dropped.
-                if (readText[i].Contains(setting+"=\""))
+                // Every line that starts with the setting is rewritten, so duplicates all get the
+                // new value and any text after the value on that line is dropped.
+                if (readText[i].StartsWith(setting+"=\""))
                 {
                     readText[i] = setting + "=\"" + value + "\"";
                     changed = true;

@@ -18,8 +18,12 @@ namespace DupliDelete.Tests
                 tfs.WriteLine(tfs, "list:");
                 tfs.WriteLine(tfs, "\"x\"");
                 tfs.WriteLine(tfs, "\"y\"");
+                tfs.WriteText(tfs, "last=\"z\"");
 
                 Assert.Equal("abc", tfs.ReadSettings(tfs, "name"));
+                Assert.Equal("abc", tfs.ReadSettingsQOO(tfs, "name", true));
+                // the last line has no line break
+                Assert.Null(tfs.ReadSettings(tfs, "missing"));
                 Assert.True(tfs.ReadSettingsAsBool(tfs, "flag"));
                 Assert.Equal(42, tfs.ReadSettingsAsInt(tfs, "count"));
                 tfs.Position = 0;
@@ -38,6 +42,18 @@ namespace DupliDelete.Tests
 
             Assert.Equal(new string[] { "a=\"1\"", "b=\"2\"", "list::", "y", "z", "::" }, File.ReadAllLines(file));
             Assert.Equal(new string[] { "y", "z" }, INIReader.ReadPluralSettings(file, "list"));
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void WriteSettingsKeepsALongerNameThatEndsInTheName()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllLines(file, new string[] { "old_check=\"1\"" });
+
+            INIWriter.WriteSettings(file, "check", "2");
+
+            Assert.Equal(new string[] { "old_check=\"1\"", "check=\"2\"" }, File.ReadAllLines(file));
             File.Delete(file);
         }
 
