@@ -14,7 +14,7 @@ namespace DupliDelete
         public static string ReadSettings(string in_file, string setting)
         {
             string[] readText = File.ReadAllLines(in_file); //read our input file into string array
-            int i, count, endPos;
+            int i, valueStart, valueLength;
             string searchVar = setting + "=\"";
 
             for (i = 0; i < readText.Length; i++)
@@ -22,11 +22,11 @@ namespace DupliDelete
                 if (readText[i].StartsWith(searchVar))
                 {
                     //We have found the text; we can break out of the loop and return the value we need
-                    count = readText[i].IndexOf(searchVar) + searchVar.Length;
+                    valueStart = readText[i].IndexOf(searchVar) + searchVar.Length;
                     // The value runs to the last quote on the line, so quotes inside the value are
                     // kept; e.g. a="x"y" gives x"y.
-                    endPos = readText[i].LastIndexOf("\"") - count;
-                    string was_found = readText[i].Substring(count, endPos);
+                    valueLength = readText[i].LastIndexOf("\"") - valueStart;
+                    string was_found = readText[i].Substring(valueStart, valueLength);
                     return was_found;
 
                 }
@@ -40,7 +40,7 @@ namespace DupliDelete
         public static int ReadSettingsInt(string in_file, string setting)
         {
             string[] readText = File.ReadAllLines(in_file); //read our input file into string array
-            int i, count, endPos;
+            int i, valueStart, valueLength;
             string searchVar = setting + "=\"";
 
             for (i = 0; i < readText.Length; i++)
@@ -48,9 +48,9 @@ namespace DupliDelete
                 if (readText[i].StartsWith(searchVar))
                 {
                     //We have found the text; we can break out of the loop and return the value we need
-                    count = readText[i].IndexOf(searchVar) + searchVar.Length;
-                    endPos = readText[i].LastIndexOf("\"") - count;
-                    string was_found = readText[i].Substring(count, endPos);
+                    valueStart = readText[i].IndexOf(searchVar) + searchVar.Length;
+                    valueLength = readText[i].LastIndexOf("\"") - valueStart;
+                    string was_found = readText[i].Substring(valueStart, valueLength);
 
                     // A value that is not a whole number throws FormatException; an empty value
                     // gives 0.
