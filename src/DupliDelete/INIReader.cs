@@ -69,8 +69,6 @@ namespace DupliDelete
             string[] readText = File.ReadAllLines(in_file); //read our input file into string array
             int i;
             string[] to_ret;
-       
-            int n=0;
             ArrayList to_ret2 = new ArrayList(1);
 
             for (i = 0; i < readText.Length; i++)
@@ -85,7 +83,6 @@ namespace DupliDelete
                     {
                         to_ret2.Add(readText[i]);
                         ++i;
-                        n++;
                     }
 
                     to_ret = new string[to_ret2.Count];
