@@ -52,8 +52,7 @@ namespace DupliDelete
                     valueLength = readText[i].LastIndexOf("\"") - valueStart;
                     string was_found = readText[i].Substring(valueStart, valueLength);
 
-                    // A value that is not a whole number throws FormatException; an empty value
-                    // gives 0.
+                    // A value that is not a whole number, or is empty, throws FormatException.
                     return Convert.ToInt32(was_found);
 
                 }
