@@ -11,7 +11,7 @@ namespace DupliDelete
             string[] readText = File.ReadAllLines(filename);
             int i;
             bool changed = false;
-            string writeTest;
+            string writeText;
 
             //Replace word matches that are contained in the first section ore the configuration
             for (i = 0; i < readText.Length; i++ )
@@ -35,8 +35,8 @@ namespace DupliDelete
             {
                 // The setting is appended only when no line matched, so repeated writes of a new
                 // name do not add duplicates.
-                writeTest = setting + "=\"" + value + "\"";
-                File.AppendAllLines(filename, new string[] { writeTest });
+                writeText = setting + "=\"" + value + "\"";
+                File.AppendAllLines(filename, new string[] { writeText });
                 return 0;
             }
 
