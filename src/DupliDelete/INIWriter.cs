@@ -13,7 +13,7 @@ namespace DupliDelete
             bool changed = false;
             string writeText;
 
-            //Replace word matches that are contained in the first section ore the configuration
+            //Replace the lines of the setting in the configuration
             for (i = 0; i < readText.Length; i++ )
             {
                 // Every line that starts with the setting is rewritten, so duplicates all get the
