@@ -85,7 +85,7 @@ public class TextFileStream : System.IO.FileStream
     {
         string read_text = setting + "=\"";
         string ret_string;
-        StringByte stb1 = new StringByte();
+        StringByte stb1;
         // Rewinds this stream, while the loop reads tfs1, so both should be the same stream.
         this.Position = 0;
         while (tfs1.Position < tfs1.Length)
@@ -106,7 +106,7 @@ public class TextFileStream : System.IO.FileStream
     {
         string read_text = setting + "=\"";
         string ret_string;
-        StringByte stb1 = new StringByte();
+        StringByte stb1;
         this.Position = 0;
         while (tfs1.Position < tfs1.Length)
         {
@@ -131,7 +131,7 @@ public class TextFileStream : System.IO.FileStream
     {
         string read_text = setting + "=\"";
         string ret_string;
-        StringByte stb1 = new StringByte();
+        StringByte stb1;
         this.Position = 0;
         while (tfs1.Position < tfs1.Length)
         {
@@ -151,7 +151,7 @@ public class TextFileStream : System.IO.FileStream
     {
         string read_text;
         string ret_string;
-        StringByte stb1 = new StringByte();
+        StringByte stb1;
         this.Position = 0;
         if (quote == true)
         {
@@ -181,7 +181,7 @@ public class TextFileStream : System.IO.FileStream
     public ArrayList ReadSettings(TextFileStream tfs1, string setting, int member_count)
     {
         string read_text = setting + ":";
-        StringByte stb1 = new StringByte();
+        StringByte stb1;
         ArrayList ret_array = new ArrayList();
         while (tfs1.Position < tfs1.Length)
         {
