@@ -47,9 +47,8 @@ namespace DupliDelete
                 string[] extensions = CheckExtension.persistent_check ? INIReader.ReadPluralSettings(settings_file, "extensions_to_check") : null;
                 if (extensions != null)
                 {
-                    CheckExtension.extensions_to_check.Clear();
-                    CheckExtension.extensions_to_check.AddRange(extensions);
                     extension_box.Text = string.Join(" ", extensions);
+                    ReadExtensionBox();
                 }
             }
             remember_box.Checked = CheckExtension.persistent_check;
